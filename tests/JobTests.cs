@@ -19,6 +19,9 @@ namespace NanoVNA_Leitung.Tests
 
         static double[][] QuarterWave() => Split(CK.getY(50, 0.66, 0, 100, LgCK, 100));
 
+        // The same line through CYP, which keeps y11 and y21 as its state for the calls after it.
+        static double[] QuarterWaveCYP() => CYP.calcCable(50, 0.66, 0, LgCYP, 100);
+
         static void Near(double expected, double actual, int digits = 3) => Assert.Equal(expected, actual, digits);
 
         [Fact]
@@ -57,7 +60,7 @@ namespace NanoVNA_Leitung.Tests
             Assert.Equal(y[1], y[2]);
             Assert.Equal(y[0], y[3]);
 
-            double[] c = CYP.calcCable(50, 0.66, 0, LgCYP, 100);
+            double[] c = QuarterWaveCYP();
             Near(0, c[0]); Near(0, c[1]); Near(0, c[2]); Near(20, c[3]);
         }
 
@@ -69,7 +72,7 @@ namespace NanoVNA_Leitung.Tests
             double[] ck = CK.getZe(y[0], y[1], y[2], y[3], zl);
             Near(25, ck[0]); Near(0, ck[1]);
 
-            CYP.calcCable(50, 0.66, 0, LgCYP, 100);
+            QuarterWaveCYP();
             CYP.zl = new Complex(100, 0);
             Near(25, CYP.getZe().Real);
 
@@ -85,7 +88,7 @@ namespace NanoVNA_Leitung.Tests
             double[] zg = { 100, 0 };
             Near(25, CK.getZa(y[0], y[1], y[2], y[3], zg)[0]);
 
-            CYP.calcCable(50, 0.66, 0, LgCYP, 100);
+            QuarterWaveCYP();
             CYP.zg = new Complex(50, 0);
             Near(50, CYP.getZa().Real);
 
@@ -100,7 +103,7 @@ namespace NanoVNA_Leitung.Tests
             Near(1.0 / 3, rf[0]);
             Near(2, CK.getSWR(rf));
 
-            CYP.calcCable(50, 0.66, 0, LgCYP, 100);
+            QuarterWaveCYP();
             CYP.zg = new Complex(50, 0);
             CYP.zl = new Complex(100, 0);
             CYP.getZe();
@@ -131,7 +134,7 @@ namespace NanoVNA_Leitung.Tests
             Near(1, CK.getVp(y[0], y[1], y[2], y[3], zg, new double[] { 50, 0 }));
             Near(0.889, CK.getVp(y[0], y[1], y[2], y[3], zg, new double[] { 100, 0 }));
 
-            CYP.calcCable(50, 0.66, 0, LgCYP, 100);
+            QuarterWaveCYP();
             CYP.zg = new Complex(50, 0);
             CYP.zl = new Complex(100, 0);
             CYP.getVu();
