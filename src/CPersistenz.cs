@@ -12,9 +12,15 @@ namespace NanoVNA_Leitung
             // FileMode.Create overwrites an existing file.
             FileStream fs = new FileStream(pfad, FileMode.Create,
                        FileAccess.Write, FileShare.None);
-            BinaryFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(fs, o);
-            fs.Close();
+            try
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(fs, o);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
 
 
@@ -24,14 +30,20 @@ namespace NanoVNA_Leitung
         {
             FileStream fs = new FileStream(pfad, FileMode.Open,
                           FileAccess.Read, FileShare.Read);
-            BinaryFormatter formatter = new BinaryFormatter();
-            // Every type named in the file is looked up in this assembly only, whatever assembly
-            // the file names. Any other name throws SerializationException before an object is
-            // built.
-            formatter.Binder = new OwnTypesBinder();
-            Object o = formatter.Deserialize(fs);
-            fs.Close();
-            return o;
+            try
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                // Every type named in the file is looked up in this assembly only, whatever assembly
+                // the file names. Any other name throws SerializationException before an object is
+                // built.
+                formatter.Binder = new OwnTypesBinder();
+                Object o = formatter.Deserialize(fs);
+                return o;
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
 
         // Only types of this program may be read back from a file

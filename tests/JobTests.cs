@@ -35,7 +35,6 @@ namespace NanoVNA_Leitung.Tests
                 var back = (CConfig)CPersistenz.loadObject(path);
                 Assert.Equal(new[] { "50", "0.66", "5", "-10" }, new[] { back.Z, back.VF, back.db100, back.xl });
 
-                // A refused load leaves its file open, so each foreign type gets a file of its own.
                 foreach (object foreign in new object[] { new ArrayList(), new Version(1, 2) })
                 {
                     string other = Path.GetTempFileName();
