@@ -37,11 +37,9 @@ namespace NanoVNA_Leitung.Tests
 
                 foreach (object foreign in new object[] { new ArrayList(), new Version(1, 2) })
                 {
-                    string other = Path.GetTempFileName();
-                    CPersistenz.saveObject(foreign, other);
-                    var e = Assert.Throws<SerializationException>(() => CPersistenz.loadObject(other));
+                    CPersistenz.saveObject(foreign, path);
+                    var e = Assert.Throws<SerializationException>(() => CPersistenz.loadObject(path));
                     Assert.StartsWith("Unzulässiger Typ: ", e.Message);
-                    File.Delete(other);
                 }
             }
             finally
