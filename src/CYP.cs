@@ -41,7 +41,7 @@ namespace NanoVNA_Leitung
 
             Complex gamma = new Complex(alpha, beta);
 
-            Complex gl= gamma* (Complex)lg;
+            Complex gl= gamma* lg;
         
             Complex GLSin= Complex.Sinh(gl);
             
@@ -52,8 +52,8 @@ namespace NanoVNA_Leitung
             Complex Q= GLSin / GLCos;
             // Y11 = coth(γl)/Zo in mS. Only y11 and y21 are kept because the line is symmetric:
             // Y22 = Y11 and Y12 = Y21.
-            y11 = ((Complex)1000 / ((Complex)Zo * Q));
-            y21 = (Complex)(-1000) /((Complex)Zo * GLSin);
+            y11 = (1000 / (Zo * Q));
+            y21 = -1000 /(Zo * GLSin);
           
             double y11r = y11.Real; // mS
             double y11i = y11.Imaginary;
@@ -76,8 +76,8 @@ namespace NanoVNA_Leitung
         public static Complex getZe() 
         {
             // Here y11 also stands for y22; 1000/zl is the load admittance in mS.
-            Complex X = y11 - y21 * y21 / (y11 + (Complex)1000 / zl);
-            ze =((Complex)1 / X)*(Complex)1000;
+            Complex X = y11 - y21 * y21 / (y11 + 1000 / zl);
+            ze =(1 / X)*1000;
             return ze; // ze in ohm
         }
 
@@ -88,8 +88,8 @@ namespace NanoVNA_Leitung
         /// <returns></returns>
         public static Complex getZa() // Eingangswiderstand an Port 2, wenn Zg angeschlossen
         {
-            Complex X = y11 - y21 * y21 / (y11 + (Complex)1000/zg);
-            za=(Complex)1 / X * (Complex)1000;
+            Complex X = y11 - y21 * y21 / (y11 + 1000/zg);
+            za=1 / X * 1000;
             return za;//za in ohm
         }
 
@@ -184,7 +184,7 @@ namespace NanoVNA_Leitung
             
             // Ratio of load voltage to generator voltage: 1000/zg is the source current per volt
             // in mS, and it is divided by the loaded determinant.
-            vu = (Complex)(-1000) / zg * y21 / ((y11 + (Complex)1000 / zg) * (y11 + (Complex)1000 / zl) - y21 * y21);
+            vu = -1000 / zg * y21 / ((y11 + 1000 / zg) * (y11 + 1000 / zl) - y21 * y21);
             
       
 
@@ -200,7 +200,7 @@ namespace NanoVNA_Leitung
     
             // Only the real part of zg/zl is kept. For real impedances this is load power over
             // available power; e.g. |vu| = 0.5 with zg = zl gives 1.
-            double x = ((Complex)(vu.Magnitude * vu.Magnitude * 4) * zg / zl).Real;
+            double x = (vu.Magnitude * vu.Magnitude * 4 * zg / zl).Real;
             return x;
         }
 
