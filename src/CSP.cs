@@ -1,7 +1,5 @@
 using System;
-using System.Linq;
 using System.Numerics;
-using System.Windows.Forms;
 
 namespace NanoVNA_Leitung
 {

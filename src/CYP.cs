@@ -1,6 +1,5 @@
 using System;
 using System.Numerics;
-using System.Windows.Forms;
 
 namespace NanoVNA_Leitung
 {
