@@ -47,7 +47,7 @@ namespace NanoVNA_Leitung
         /// <returns></returns>
         public static double [] getZ(double [] s)
         {
-            //z= 50*(1+S11)/(1-S11);
+            //z= R0*(1+S11)/(1-S11);
 
             double[] A = new double[2];
             A[0] = 1; A[1] = 0;
@@ -57,7 +57,7 @@ namespace NanoVNA_Leitung
 
             double[] daQ = CK.divN(daZaehler, B);
 
-            return new double[2] { daQ[0] * 50,daQ[1] * 50 };
+            return new double[2] { daQ[0] * R0,daQ[1] * R0 };
 
         }
         /// <summary>
@@ -364,12 +364,12 @@ namespace NanoVNA_Leitung
             double[] nen2= CK.multN(nen1, nen1);
             double[] nenn = CK.subN(nen2, s21q);
 
-            // Z0 = 50·√(((1+s11)² − s21²)/((1−s11)² − s21²)), referenced to 50 Ω.
+            // Z0 = R0·√(((1+s11)² − s21²)/((1−s11)² − s21²)), referenced to R0.
             double[] divz = CK.divN(zaeh1, nenn);
 
             double[] z0 = CK.sqrtN(divz);
-            z0[0]=50* z0[0];
-            z0[1] = 50 * z0[1];
+            z0[0]=R0* z0[0];
+            z0[1] = R0 * z0[1];
 
 
 
