@@ -213,12 +213,11 @@ namespace NanoVNA_Leitung
             // result is scaled back to S before inverting to ohm.
             double[] zla = invN(zl);
            
-            double[] daX = new double[2];
             //y11-y12*y21/(y22+1/zl)
             zla[0] = zla[0] * 1000;
             zla[1] = zla[1] * 1000;
 
-            daX = addN(y22, zla); //(y22+1/zl)
+            double[] daX = addN(y22, zla); //(y22+1/zl)
             double[] daB = multN(y12, y21);
 
             double[] daZ = divN(daB, daX);
@@ -243,11 +242,10 @@ namespace NanoVNA_Leitung
         {
             double[] zga = invN(zg);
 
-            double[] daX = new double[2];
             //(y22-y12*y21/(y22+1/zg))
             zga[0] = zga[0] * 1000;
             zga[1] = zga[1] * 1000;
-            daX = addN(y22, zga); //(y22+1/zg)
+            double[] daX = addN(y22, zga); //(y22+1/zg)
             double[] daB = multN(y12, y21);
             double[] daZ = divN(daB, daX);
 
@@ -275,12 +273,7 @@ namespace NanoVNA_Leitung
             daB[0] = (rg + za[0]);
             daB[1] = (za[1]);
 
-            double[] returnvalue = new double[2];
-
-            returnvalue = divN(new double[2] { rg - za[0], -za[1] }, daB);
-
-
-            return returnvalue;
+            return divN(new double[2] { rg - za[0], -za[1] }, daB);
         }
     
 
@@ -340,11 +333,7 @@ namespace NanoVNA_Leitung
 
             double[] ya = new double[2];
             double[] yb = new double[2];
-            double[] yp = new double[2];
-            double[] ypy21 = new double[2];
 
-            yp[0] = 0;
-            yp[1] = 0;
             ya[1] = y11[1] + ggy;
             yb[1] = y22[1] + gly;
             double[] CC = multN(y12, y21);
@@ -352,9 +341,9 @@ namespace NanoVNA_Leitung
             ya[0] = y11[0] + ggx;
             double[] ypx = multN(ya, yb);
 
-            yp = subN(ypx, CC);
+            double[] yp = subN(ypx, CC);
 
-            ypy21 = smultN(y21, ggx);
+            double[] ypy21 = smultN(y21, ggx);
             double[] dax = divN(ypy21, yp);
             double daz = dax[0] * dax[0] + dax[1] * dax[1];
 

@@ -141,7 +141,6 @@ namespace NanoVNA_Leitung
             // Mismatch factor 4·Rg·Re(ze)/|zg + ze|², which is 1 at conjugate match; e.g. zg = 50
             // and ze = 100 give about 0.889.
             double zz = (4 * zg.Real * ze.Real) / ((zg + ze).Magnitude* (zg + ze).Magnitude);
-            double sssz = (1 + Math.Sqrt(1 - zz)) / (1 - Math.Sqrt(1 - zz)); 
              
             return zz;
         }
@@ -154,7 +153,6 @@ namespace NanoVNA_Leitung
         {
 
             double zz = (4 * zl.Real * za.Real) / ((zl + za).Magnitude* (zl + za).Magnitude);
-            double sssz = (1 + Math.Sqrt(1 - zz)) / (1 - Math.Sqrt(1 - zz)); 
 
             return zz;
         }
