@@ -182,19 +182,19 @@ namespace NanoVNA_Leitung
    
             // Row 0 holds Y11 then Y12, row 1 Y21 then Y22, each as re, im in mS. The line is
             // symmetric, so Y21 = Y12 and Y22 = Y11.
-            double[,] Z= new double [2,4];
+            double[,] Y= new double [2,4];
 
-            Z[0, 0] = y11re * 1000;
-            Z[0, 1] = y11im * 1000;
-            Z[0, 2] = y12re * 1000;
-            Z[0, 3] = y12im * 1000;
+            Y[0, 0] = y11re * 1000;
+            Y[0, 1] = y11im * 1000;
+            Y[0, 2] = y12re * 1000;
+            Y[0, 3] = y12im * 1000;
             
-            Z[1, 0] = y12re * 1000;
-            Z[1, 1] = y12im * 1000;
-            Z[1, 2] = y11re * 1000;
-            Z[1, 3] = y11im * 1000;
+            Y[1, 0] = y12re * 1000;
+            Y[1, 1] = y12im * 1000;
+            Y[1, 2] = y11re * 1000;
+            Y[1, 3] = y11im * 1000;
 
-            return Z;
+            return Y;
         }
 
 
@@ -347,8 +347,8 @@ namespace NanoVNA_Leitung
             double[] dax = divN(ypy21, yp);
             double daz = dax[0] * dax[0] + dax[1] * dax[1];
 
-            double Vu = 4 * daz * glx / ggx;
-            return Vu;
+            double Vp = 4 * daz * glx / ggx;
+            return Vp;
         }
 
 

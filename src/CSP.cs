@@ -73,15 +73,15 @@ namespace NanoVNA_Leitung
             return zaehler / nenner;
         }
 
-        private static double[] getRF(double[] z_) // z is any antenna impedance
+        private static double[] getRF(double[] z) // z is any antenna impedance
         {
             double[] daZaehler = new double[2];
             // (z − R0)/(z + R0); e.g. 100 Ω gives 1/3 and 50 Ω gives 0.
-            daZaehler[0] = z_[0] - R0;
-            daZaehler[1] = z_[1];
+            daZaehler[0] = z[0] - R0;
+            daZaehler[1] = z[1];
             double[] daNenner = new double[2];
-            daNenner[0] = z_[0] + R0;
-            daNenner[1] = z_[1];
+            daNenner[0] = z[0] + R0;
+            daNenner[1] = z[1];
 
             double[] rf = CK.divN(daZaehler, daNenner);
 
@@ -292,18 +292,18 @@ namespace NanoVNA_Leitung
             // + j25 and z2 = 50 − j25 give 0 and an SWR of 1.
             double daN1= z1[0] - z2[0];
             double daN2 = -(z1[1] + z2[1]);
-            double daNn1 = z1[0] + z2[0];
+            double daNN1 = z1[0] + z2[0];
             double daNN2 = z1[1] + z2[1];
 
 
             double[] Z = new double[2];
-            Z[0] = (daN1 * daNn1 + daN2 * daNN2) / (daNn1 * daNn1 + daNN2 * daNN2);
-            Z[1] = (daN2 * daNn1 - daN1 * daNN2) / (daNn1 * daNn1 + daNN2 * daNN2);
+            Z[0] = (daN1 * daNN1 + daN2 * daNN2) / (daNN1 * daNN1 + daNN2 * daNN2);
+            Z[1] = (daN2 * daNN1 - daN1 * daNN2) / (daNN1 * daNN1 + daNN2 * daNN2);
 
             double rfabs = Math.Sqrt(Z[0] * Z[0] + Z[1] * Z[1]);
-            double returnvalue = (1 + rfabs) / (1 - rfabs);
+            double swr = (1 + rfabs) / (1 - rfabs);
 
-            return new double[3] { Z[0],Z[1], returnvalue  };
+            return new double[3] { Z[0],Z[1], swr  };
 
 
 

@@ -166,8 +166,8 @@ namespace NanoVNA_Leitung
             
             double rx = rf.Magnitude;
             // |rf| = 1 gives infinity.
-            double sss = (1 + rx) / (1 - rx);
-            return sss;
+            double swr = (1 + rx) / (1 - rx);
+            return swr;
         }
 
 
