@@ -87,7 +87,7 @@ namespace NanoVNA_Leitung
         {
             double[] Z = new double[2];
             // The angle is in degrees; e.g. {2, 90} gives about {0, 2}.
-            double phi = P[1] * 2.0000 * Math.PI / 360.000;
+            double phi = P[1] * 2 * Math.PI / 360;
             Z[0] = P[0] * Math.Cos(phi);
             Z[1] = P[0] * Math.Sin(phi);
 
